@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// A spring-back slider: it reads the scrollbar only while held and resets to the neutral 0.5 on
+/// release.
+/// </summary>
+public class LoggingTruckManipulatorScrollbar : MonoBehaviour, IPointerUpHandler, IEventSystemHandler, IPointerDownHandler
+{
+    public bool pressed;
+    public float value = 0.5f;
+
+    private void Awake()
+    {
+        base.GetComponent<Scrollbar>().value = 0.5f;
+        this.value = 0.5f;
+        this.pressed = false;
+    }
+
+    /// <summary>
+    /// Resetting on disable and on enable keeps a hidden control from holding a joint mid-move.
+    /// </summary>
+    private void OnDisable()
+    {
+        base.GetComponent<Scrollbar>().value = 0.5f;
+        this.value = 0.5f;
+        this.pressed = false;
+    }
+
+    private void OnEnable()
+    {
+        base.GetComponent<Scrollbar>().value = 0.5f;
+        this.value = 0.5f;
+        this.pressed = false;
+    }
+
+    public void OnPointerDown(PointerEventData eventData)
+    {
+        this.pressed = true;
+    }
+
+    public void OnPointerUp(PointerEventData eventData)
+    {
+        this.pressed = false;
+        // Only the visible bar resets on release; value keeps its last reading until the next
+        // press updates it.
+        base.GetComponent<Scrollbar>().value = 0.5f;
+    }
+
+    private void Update()
+    {
+        if (this.pressed)
+        {
+            this.value = base.GetComponent<Scrollbar>().value;
+        }
+    }
+}

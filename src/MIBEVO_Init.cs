@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MIBEVO_Init : MonoBehaviour
+{
+
+    public bool test_ads;
+
+    void Awake()
+    {  
+    }
+}

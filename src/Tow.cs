@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class Tow : MonoBehaviour {
+
+	public GameObject carToEvacuate;
+
+	/// <summary>
+	/// The field holds the last tagged collider that entered. It is cleared when any tagged
+	/// collider leaves.
+	/// </summary>
+	void OnTriggerEnter(Collider other)
+	{
+		if (other.tag == "CarToEvacuate") {
+			carToEvacuate = other.gameObject;
+		}
+	}
+
+	void OnTriggerExit(Collider other)
+	{
+		if (other.tag == "CarToEvacuate") {
+			carToEvacuate = null;
+		}
+	}
+}
