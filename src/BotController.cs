@@ -50,8 +50,9 @@ public class BotController : MonoBehaviour {
         pull = MonoPull.Instance;
         player = GameManager.instance.playerTransform.transform;
 
-        StartCoroutine("cr_SpawnCD");
+        // The first spawn runs inside StartCoroutine and reads the dictionary.
         FillSetOfBotDictitonary();
+        StartCoroutine("cr_SpawnCD");
     }
 
     void FillSetOfBotDictitonary()

@@ -165,9 +165,7 @@ public class GameManager : MonoBehaviour
             item.transform.gameObject.SetActive(true);
         }
         Transform dirtParticlesContainer = playerCar.transform.Find("DirtParticles");
-        // The bound is childCount - 1, so the last child of DirtParticles is never switched on
-        // here.
-        for (int i = 0; i < dirtParticlesContainer.childCount - 1; i++)
+        for (int i = 0; i < dirtParticlesContainer.childCount; i++)
         {
             dirtParticlesContainer.GetChild(i).gameObject.SetActive(true);
         }

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Held by TaskController; nothing reads it.
+/// </summary>
+public class DamageController : MonoBehaviour
+{
+}
