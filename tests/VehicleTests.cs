@@ -28,22 +28,21 @@ public class VehicleTests : GameTest
         crane.unit2Scroll = scrolls[1];
         crane.unit3Scroll = scrolls[2];
         crane.unit4Scroll = scrolls[3];
-        crane.rotTransform = Scenes.Make("Base", crane.transform).transform;
-        crane.unit1 = Scenes.Make("Unit1", crane.rotTransform).transform;
-        crane.unit2 = Scenes.Make("Unit2", crane.unit1).transform;
-        crane.unit3 = Scenes.Make("Unit3", crane.unit2).transform;
-        crane.unit4_top = Scenes.Make("JawTop", crane.unit3).transform;
-        crane.unit4_bottom = Scenes.Make("JawBottom", crane.unit3).transform;
+        Arm(crane);
     }
 
-    static void TimberCrane(TimberTruckManipulator crane)
+    /// <summary>
+    /// The swing base, each arm unit under the one before, and both jaws under the last unit.
+    /// </summary>
+    static void Arm(Component crane)
     {
-        crane.rotTransform = Scenes.Make("Base", crane.transform).transform;
-        crane.unit1 = Scenes.Make("Unit1", crane.rotTransform).transform;
-        crane.unit2 = Scenes.Make("Unit2", crane.unit1).transform;
-        crane.unit3 = Scenes.Make("Unit3", crane.unit2).transform;
-        crane.unit4_top = Scenes.Make("JawTop", crane.unit3).transform;
-        crane.unit4_bottom = Scenes.Make("JawBottom", crane.unit3).transform;
+        Transform parent = crane.transform;
+        foreach (string part in new[] { "rotTransform", "unit1", "unit2", "unit3", "unit4_top", "unit4_bottom" })
+        {
+            Transform unit = Scenes.Make(part, part == "unit4_bottom" ? parent.parent : parent).transform;
+            crane.GetType().GetField(part).SetValue(crane, unit);
+            parent = unit;
+        }
     }
 
     /// <summary>
@@ -204,7 +203,7 @@ public class VehicleTests : GameTest
         TimberTruckModification timber = Build<TimberTruckModification>("TimberTruck", m =>
         {
             m.GetComponent<RCCCarControllerV2>().engineTorque = 200;
-            TimberCrane(m.GetComponent<TimberTruckManipulator>());
+            Arm(m.GetComponent<TimberTruckManipulator>());
         });
         Step();
         RCCCarControllerV2 rcc = logging.GetComponent<RCCCarControllerV2>();
@@ -251,7 +250,7 @@ public class VehicleTests : GameTest
     public void TimberCraneReleasePosesAndScrollbarsSpringBack()
     {
         Level(GameRegime.Story, 1);
-        TimberTruckManipulator crane = Build<TimberTruckManipulator>("Crane", TimberCrane);
+        TimberTruckManipulator crane = Build<TimberTruckManipulator>("Crane", Arm);
         crane.rotTransform.localEulerAngles = new Vector3(0, 40, 0);
         crane.ReleaseAll();
         Assert.Equal(40, crane.rotTransform.localEulerAngles.y, 3);
