@@ -3,7 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The save: a GameData and the gold, kept in PlayerPrefs so that a restarted game reads them back.
-/// The mode and the mission level only live for the session; the menu sets them before each level.
+/// LoadData leaves the mode and the mission level as they are: the menu sets them before each level,
+/// and GameManager.LoadLast sets the level without saving it before the game scene loads the data.
 /// </summary>
 public class PlayerData
 {
