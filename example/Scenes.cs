@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    public const int RoadLayer = 8;
+    const int RoadLayer = 8;
 
     /// <summary>
     /// The truck of story levels 1 to 20, as the menu's level buttons pick it.
