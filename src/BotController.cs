@@ -74,7 +74,8 @@ public class BotController : MonoBehaviour {
         WaitForSeconds wfs = new WaitForSeconds(respawn_cd);
 
         while (true) {
-            for (int i = 0; i < objects_spawned.Count; i++) {
+            // Walked from the end, since ReturnInPull removes from the list.
+            for (int i = objects_spawned.Count - 1; i >= 0; i--) {
                 // Cars marked dontDestroy stay spawned however far away they are.
                 if ((objects_spawned[i].position - player.position).sqrMagnitude > destroy_radius_sqr && !objects_spawned[i].NPC.dontDestroy) {
                     ReturnInPull(objects_spawned[i]);

@@ -5,17 +5,27 @@ using UnityEngine;
 /// </summary>
 public class CarEvacuation : MonoBehaviour
 {
-    public bool block;
+    private TowController tow;
+    private bool coupled;
+
+    /// <summary>
+    /// Off once the dashboard decouples the car, or once TowController tears the hitch down and
+    /// lets go of it.
+    /// </summary>
+    public bool block
+    {
+        get { return coupled && tow.car == this; }
+    }
 
     void Start()
     {
-        TowController tow = FindObjectOfType<TowController>();
+        tow = FindObjectOfType<TowController>();
         // Levels without a tow truck have nothing to listen to.
         if (tow == null)
         {
             return;
         }
-        tow.CarCoupled += carName => block = carName == gameObject.name;
-        tow.CarDecoupled += () => block = false;
+        tow.CarCoupled += carName => coupled = carName == gameObject.name;
+        tow.CarDecoupled += () => coupled = false;
     }
 }

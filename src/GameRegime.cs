@@ -1,5 +1,6 @@
 /// <summary>
-/// The game mode. FreeRide is the older name of Story and has the same value.
+/// The game mode. FreeRide has Story's value, because GameManager.ChooseCar and
+/// GarageMenu.ClickButtonBuy test FreeRide where the menu only ever sets Story.
 /// </summary>
 public enum GameRegime
 {

@@ -41,7 +41,6 @@ public class GarageMenu : MonoBehaviour
 
     void Start()
     {
-        numberCar = 0;
         countCar = PlayerData.instance.playerCars.Length;
         menu = FindObjectOfType<MenuController>();
     }   

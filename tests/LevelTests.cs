@@ -274,7 +274,9 @@ public class LevelTests : GameTest
         Assert.False(first.gameObject.activeSelf);
 
         game.playerTransform.position = new Vector3(0, 0, 400);
-        Step(1, 3);
+        Step(1);
+        Assert.Single(bots.GetSpawnedObjects());
+        Step(1, 2);
         Assert.Equal(3, bots.GetSpawnedObjects().Count);
         Assert.All(bots.GetSpawnedObjects(), car => Assert.True(Vector3.Distance(car.transform.position, game.playerTransform.position) < 150));
         Assert.Equal(2, inits);

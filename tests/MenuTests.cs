@@ -73,6 +73,8 @@ public class MenuTests : GameTest
     [Fact]
     public void GarageShowsEachCarAndMarksItCurrent()
     {
+        PlayerData.instance.playerCars[0].current = false;
+        PlayerData.instance.playerCars[2].current = true;
         PlayerData.instance.playerCars[1].EngineUpgrade = 3;
         PlayerData.instance.playerCars[1].BrakeUpgrade = 1;
         PlayerData.instance.playerCars[1].SteerUpgrade = 1;
@@ -81,19 +83,24 @@ public class MenuTests : GameTest
         Scenes.Click("Career");
         Scenes.Click("Level1");
         Step();
-        Assert.Equal("GO     ", garage.CostText.text);
-        Assert.False(garage.CoinSpriteImage.enabled);
-        Assert.False(garage.LeftButton.interactable);
-        Assert.Equal("SPEED: 60", garage.EngineText.text);
+        Assert.True(garage.CarList[2].activeSelf);
         Scenes.Click("Right");
+        Assert.Equal(CarType.Kraz, PlayerData.instance.GetCurrentCar().type);
+        Scenes.Click("Left");
+        Scenes.Click("Left");
         Assert.Equal("5000", garage.CostText.text);
         Assert.True(garage.CoinSpriteImage.enabled);
         Assert.Equal("SPEED: 79", garage.EngineText.text);
         Assert.Equal("BREAKS: 3", garage.BreaksText.text);
         Assert.Equal("TIRES 3", garage.TiresText.text);
         Assert.True(garage.CarList[1].activeSelf);
-        Assert.False(garage.CarList[0].activeSelf);
+        Assert.False(garage.CarList[2].activeSelf);
         Assert.Equal(1, PlayerData.currentCar);
+        Scenes.Click("Left");
+        Assert.Equal("GO     ", garage.CostText.text);
+        Assert.False(garage.CoinSpriteImage.enabled);
+        Assert.False(garage.LeftButton.interactable);
+        Assert.Equal("SPEED: 60", garage.EngineText.text);
         for (int i = 0; i < 5; i++)
         {
             Scenes.Click("Right");

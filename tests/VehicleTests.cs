@@ -338,6 +338,14 @@ public class VehicleTests : GameTest
         Step();
         Assert.Null(tow.carHand.GetComponent<ConfigurableJoint>());
         Assert.False(Truck.towCoupled);
+
+        Step(1, 4);
+        tow.ClickedAttach();
+        Step();
+        Assert.True(evacuation.block);
+        Step();
+        Assert.Null(tow.car);
+        Assert.False(evacuation.block);
     }
 
     [Fact]
