@@ -26,7 +26,7 @@ public class BreakableObject : MonoBehaviour
 			rb.isKinematic = false;
 			rb.useGravity = true;
 
-			rb.AddForce(other.gameObject.transform.position.normalized * destrucitonForce, ForceMode.Impulse);
+			rb.AddForce((transform.position - other.gameObject.transform.position).normalized * destrucitonForce, ForceMode.Impulse);
 		}
 
 	}

@@ -54,6 +54,7 @@ public class GameManager : MonoBehaviour
     #endregion
 
     public Transform playerTransform;
+    Action goldChanged;
 
     
     [Header("Offroad Settings")]
@@ -97,15 +98,15 @@ public class GameManager : MonoBehaviour
         taskController.MissionCompleted += ShowWinMenu;
         PlayerData.instance.LoadData();
         moneyText.text = PlayerData.Gold.ToString();
-        // The lambda is never removed, so after a scene reload it may still fire; the null check
-        // keeps it from writing to a destroyed Text.
-        PlayerData.GoldChanged += () =>
+        // Kept so that OnDestroy takes it off the static event when the scene unloads.
+        goldChanged = () =>
         {
             if (moneyText != null)
             {
                 moneyText.text = PlayerData.Gold.ToString();
             }
         };
+        PlayerData.GoldChanged += goldChanged;
         // Needs playerTransform, so it only works after ChooseCar has run in Awake.
         SetStereringType(PlayerData.steeringType);
         CheckTutorialComplition();
@@ -122,6 +123,11 @@ public class GameManager : MonoBehaviour
         }
 
         MIBEVO_Show.Instance.show_on_timer = PlayerData.missionLevel == 0;
+    }
+
+    void OnDestroy()
+    {
+        PlayerData.GoldChanged -= goldChanged;
     }
 
     void ChooseCar()

@@ -211,6 +211,7 @@ public class GarageMenu : MonoBehaviour
     public void ClickButtonCheat()
     {
         PlayerData.Gold += 10000;
+        MoneyText.text = PlayerData.Gold.ToString();
     }
     
     public void WacthAd()

@@ -9,7 +9,8 @@ public class HarvesterHand : MonoBehaviour
 
     private void OnTriggerEnter(Collider otherCollider)
     {
-        if (otherCollider.tag == "Tree")
+        // A hand that holds a tree keeps it while another tree passes through.
+        if (otherCollider.tag == "Tree" && tree == null)
         {
             treeCaptured = true;
             tree = otherCollider.gameObject;
@@ -20,9 +21,8 @@ public class HarvesterHand : MonoBehaviour
 
     private void OnTriggerExit(Collider otherCollider)
     {
-        if (otherCollider.tag == "Tree")
+        if (otherCollider.tag == "Tree" && otherCollider.gameObject == tree)
         {
-            // Exit clears the hand even when a different tree leaves than the one held.
             treeCaptured = false;
             tree = null;
             HandStateChanged();

@@ -26,6 +26,11 @@ public class KostilBody:MonoBehaviour{
 		StartCoroutine(updte());
 	}
 	
+	// OnEnable starts the loop again.
+	void OnDisable(){
+		StopAllCoroutines();
+	}
+	
 	/// <summary>
 	/// Samples velocity before a physics step and compares it after, so only the change made by
 	/// that step is judged.
@@ -86,9 +91,9 @@ public class KostilBody:MonoBehaviour{
 				
 				currentVel=SelfRigidbody.velocity;
 			}
-			// Rounding to two decimals makes a towing car with z speed under 0.005 count as
+			// Rounding to two decimals makes a towing car with forward speed under 0.005 count as
 			// stopped, and the trailer's rotation is frozen then.
-			if(isTrailer&&carRigidbody!=null&&Math.Round(carRigidbody.velocity.z,2)==0){
+			if(isTrailer&&carRigidbody!=null&&Math.Round(carRigidbody.transform.InverseTransformDirection(carRigidbody.velocity).z,2)==0){
 				SelfRigidbody.angularVelocity=Vector3.zero;
 				SelfRigidbody.freezeRotation=true;
 			}else{

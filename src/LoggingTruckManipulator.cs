@@ -72,16 +72,16 @@ public class LoggingTruckManipulator : MonoBehaviour
     }
 
     /// <summary>
-    /// Each tick eases toward zero yaw from the swing base's angle, not from the unit's own angle,
-    /// and sets the unit's rotation to that yaw alone.
+    /// Each tick eases the unit's own yaw toward zero the short way round, and sets the unit's
+    /// rotation to that yaw alone.
     /// </summary>
     private IEnumerator ReleaseSmooth(Transform unit)
     {
 	float _rotY = 0f;
-	// Loops while the unit's y angle differs from 0 by more than 1 degree.
-	while (Mathf.Abs(0f - unit.localEulerAngles.y)>1f){
+	// Loops while the unit's y angle differs from 0 by more than 1 degree either way.
+	while (Mathf.Abs(Mathf.DeltaAngle(unit.localEulerAngles.y, 0f))>1f){
 		yield return new WaitForSeconds(0.02f);
-		_rotY = Mathf.Lerp(rotTransform.transform.localEulerAngles.y, 0f , Time.deltaTime);
+		_rotY = Mathf.LerpAngle(unit.localEulerAngles.y, 0f , Time.deltaTime);
 		unit.GetComponent<Transform>().transform.localRotation = Quaternion.Euler(0f, _rotY,0f);
 	}
 	yield break;

@@ -43,9 +43,8 @@ public class LoggingTruckManipulatorScrollbar : MonoBehaviour, IPointerUpHandler
     public void OnPointerUp(PointerEventData eventData)
     {
         this.pressed = false;
-        // Only the visible bar resets on release; value keeps its last reading until the next
-        // press updates it.
         base.GetComponent<Scrollbar>().value = 0.5f;
+        this.value = 0.5f;
     }
 
     private void Update()

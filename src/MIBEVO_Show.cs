@@ -97,6 +97,7 @@ public class MIBEVO_Show : MonoBehaviour
         if (show_on_first_run && !first_time_shown)
         {
             ShowNow();
+            first_time_shown = true;
         }
     }
 
@@ -148,16 +149,16 @@ public class MIBEVO_Show : MonoBehaviour
 
     public void ShowNow()
     {
-        if (Debug.isDebugBuild)
-        {
-            ShowFakeAd("Interstitial");
-            return;
-        }
-
         if (show_on_timer == true)
         {
             // Restart the full countdown, e.g. 240 seconds until the next show.
             timer_val = timer;
+        }
+
+        if (Debug.isDebugBuild)
+        {
+            ShowFakeAd("Interstitial");
+            return;
         }
     }
     

@@ -37,6 +37,7 @@ public class ManipulatorScrollbar : MonoBehaviour, IPointerUpHandler, IEventSyst
     {
         this.pressed = false;
         base.GetComponent<Scrollbar>().value = 0.5f;
+        this.value = 0.5f;
     }
 
     private void Update()

@@ -20,6 +20,12 @@ public class TimberTruckKostilBody : MonoBehaviour {
         StartCoroutine(updte());
     }
 
+    // OnEnable starts the loop again.
+    void OnDisable()
+    {
+        StopAllCoroutines();
+    }
+
     IEnumerator updte()
     {
         while (true)
@@ -44,9 +50,9 @@ public class TimberTruckKostilBody : MonoBehaviour {
 
             oldVelosVector3 = SelfRigidbody.velocity;
 
-            // A trailer stops rotating while the towing car's forward velocity, rounded to two
-            // decimals, is zero. For example, 0.004 rounds to 0.00.
-            if (isTrailer && carRigidbody != null && System.Math.Round(carRigidbody.velocity.z, 2) == 0)
+            // A trailer stops rotating while the towing car's forward velocity, in the car's own
+            // frame and rounded to two decimals, is zero. For example, 0.004 rounds to 0.00.
+            if (isTrailer && carRigidbody != null && System.Math.Round(carRigidbody.transform.InverseTransformDirection(carRigidbody.velocity).z, 2) == 0)
             {
                 SelfRigidbody.angularVelocity = Vector3.zero;
                 SelfRigidbody.freezeRotation = true;

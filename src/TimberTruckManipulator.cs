@@ -77,14 +77,14 @@ public class TimberTruckManipulator : MonoBehaviour {
 		
 	IEnumerator ReleaseSmooth (Transform unit) {
 		float rotY = 0f;
-		// This loops until the unit's local Y angle is within 1 degree of zero. Each step eases
-		// from rotTransform's Y angle rather than from the unit's own angle, and writes only the Y
-		// rotation, which clears X and Z.
-		while (Mathf.Abs (0f - unit.localEulerAngles.y) > 1f) {
+		// This loops until the unit's local Y angle is within 1 degree of zero either way. Each step
+		// eases the unit's own Y angle the short way round, and writes only the Y rotation, which
+		// clears X and Z.
+		while (Mathf.Abs (Mathf.DeltaAngle (unit.localEulerAngles.y, 0f)) > 1f) {
 			yield return new WaitForSeconds (0.02f);
 			// Lerp with a factor of Time.deltaTime moves only a small fraction of the way toward
 			// zero on each 0.02 s tick.
-			rotY = Mathf.Lerp (rotTransform.transform.localEulerAngles.y, 0f, Time.deltaTime);
+			rotY = Mathf.LerpAngle (unit.localEulerAngles.y, 0f, Time.deltaTime);
 			unit.transform.localRotation = Quaternion.Euler (0, rotY, 0);
 		}
 	}

@@ -5,8 +5,8 @@ public class Tow : MonoBehaviour {
 	public GameObject carToEvacuate;
 
 	/// <summary>
-	/// The field holds the last tagged collider that entered. It is cleared when any tagged
-	/// collider leaves.
+	/// The field holds the last tagged collider that entered. It is cleared when that collider
+	/// leaves.
 	/// </summary>
 	void OnTriggerEnter(Collider other)
 	{
@@ -17,7 +17,7 @@ public class Tow : MonoBehaviour {
 
 	void OnTriggerExit(Collider other)
 	{
-		if (other.tag == "CarToEvacuate") {
+		if (other.tag == "CarToEvacuate" && other.gameObject == carToEvacuate) {
 			carToEvacuate = null;
 		}
 	}

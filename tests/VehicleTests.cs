@@ -233,6 +233,7 @@ public class VehicleTests : GameTest
         Assert.Equal(352.457f, crane.unit1.localEulerAngles.x, 2);
         crane.unit1Scroll.OnPointerUp(new PointerEventData());
         Assert.Equal(0.5f, crane.unit1Scroll.GetComponent<Scrollbar>().value);
+        Assert.Equal(0.5f, crane.unit1Scroll.value);
 
         crane.ReleaseAll();
         Assert.Equal(0, crane.unit1.localEulerAngles.x, 3);
@@ -244,6 +245,10 @@ public class VehicleTests : GameTest
         crane.ReleaseSmoothAll();
         Step(0.5f, 8);
         Assert.InRange(crane.rotTransform.localEulerAngles.y, 0, 1);
+        crane.rotTransform.localEulerAngles = new Vector3(0, 350, 0);
+        crane.ReleaseSmoothAll();
+        Step(0.5f);
+        Assert.InRange(crane.rotTransform.localEulerAngles.y, 350, 360);
     }
 
     [Fact]
@@ -268,6 +273,7 @@ public class VehicleTests : GameTest
         Assert.Equal(0.9f, scroll.value);
         scroll.OnPointerUp(new PointerEventData());
         Assert.Equal(0.5f, bar.value);
+        Assert.Equal(0.5f, scroll.value);
         scroll.gameObject.SetActive(false);
         Assert.Equal(0.5f, scroll.value);
     }
@@ -302,6 +308,10 @@ public class VehicleTests : GameTest
         Assert.False(bark.activeSelf);
         Assert.True(tree.GetComponent<MeshRenderer>().enabled);
         Assert.True(AudioManager.instance.sawSource.isPlaying);
+        Collider other = Body("Log2", "Tree");
+        Send(harvester.hands[1], "OnTriggerEnter", other);
+        Send(harvester.hands[1], "OnTriggerExit", other);
+        Assert.Same(harvester.hands[0].transform, tree.transform.parent);
 
         Send(harvester.hands[1], "OnTriggerExit", tree);
         Assert.True(log.useGravity);
@@ -456,6 +466,10 @@ public class VehicleTests : GameTest
         Assert.Equal(0.1f, body.SelfRigidbody.angularVelocity.y, 3);
         Assert.Equal(2 * 0.81f, trailer.SelfRigidbody.velocity.z, 3);
         Assert.True(trailer.SelfRigidbody.freezeRotation);
+        tractor.transform.rotation = Quaternion.Euler(0, 90, 0);
+        tractor.velocity = new Vector3(5, 0, 0);
+        Step(Frame, 2);
+        Assert.False(trailer.SelfRigidbody.freezeRotation);
 
         Send(fence, "OnTriggerEnter", Body("Bot"));
         Assert.Null(fence.GetComponent<Rigidbody>());
@@ -464,8 +478,8 @@ public class VehicleTests : GameTest
         Rigidbody broken = fence.GetComponent<Rigidbody>();
         Assert.Single(fence.GetComponentsInChildren<Rigidbody>());
         Assert.Equal(100, broken.mass);
-        Assert.Equal(3, broken.velocity.x, 3);
-        Assert.Equal(4, broken.velocity.z, 3);
+        Assert.Equal(-3, broken.velocity.x, 3);
+        Assert.Equal(-4, broken.velocity.z, 3);
 
         AlignCar align = Build<AlignCar>("Aligned", a => a.transform.position = new Vector3(5, 5, 5));
         Assert.Equal(Vector3.zero, align.transform.position);

@@ -236,6 +236,23 @@ namespace UnityEngine
             return a + (b - a) * Clamp(t, 0, 1);
         }
 
+        /// <summary>
+        /// The shortest turn from current to target, from -180 to 180 degrees.
+        /// </summary>
+        public static float DeltaAngle(float current, float target)
+        {
+            float delta = (target - current) % 360;
+            return delta > 180 ? delta - 360 : delta < -180 ? delta + 360 : delta;
+        }
+
+        /// <summary>
+        /// Lerp that takes the short way round; the result is not wrapped into 0 to 360.
+        /// </summary>
+        public static float LerpAngle(float a, float b, float t)
+        {
+            return a + DeltaAngle(a, b) * Clamp(t, 0, 1);
+        }
+
         public static float Abs(float f)
         {
             return Math.Abs(f);

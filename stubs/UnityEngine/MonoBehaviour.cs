@@ -25,6 +25,11 @@ namespace UnityEngine
             StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
         }
 
+        public void StopAllCoroutines()
+        {
+            routines.Clear();
+        }
+
         internal void Advance(Routine routine)
         {
             if (!routine.body.MoveNext())

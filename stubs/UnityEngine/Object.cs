@@ -349,6 +349,14 @@ namespace UnityEngine
             rotation = worldRotation;
         }
 
+        /// <summary>
+        /// A world direction in this transform's own axes.
+        /// </summary>
+        public Vector3 InverseTransformDirection(Vector3 direction)
+        {
+            return Quaternion.Inverse(rotation) * direction;
+        }
+
         public Transform Find(string childName)
         {
             return children.FirstOrDefault(child => child.name == childName);
