@@ -108,7 +108,7 @@ public class ExtrasTests : GameTest
     [Fact]
     public void UpdateStepsRecomputeTheFields()
     {
-        EDXs5Oq4auRwr91MT steps = Scenes.Add<EDXs5Oq4auRwr91MT>("Steps");
+        UpdateSteps steps = Scenes.Add<UpdateSteps>("Steps");
         steps.Quotient = 3;
         steps.Remaining = 7;
         steps.UpdateStep01();

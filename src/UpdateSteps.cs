@@ -5,7 +5,7 @@ using UnityEngine;
 /// routine is called from this class, so any order comes from the caller and each step reads
 /// whatever the previous steps left behind.
 /// </summary>
-public class EDXs5Oq4auRwr91MT : MonoBehaviour {
+public class UpdateSteps : MonoBehaviour {
 	public string formatText;
 	public float scaleValue;
 	string cachedText;
