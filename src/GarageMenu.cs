@@ -11,7 +11,7 @@ public class GarageMenu : MonoBehaviour
     public Text TiresText;  //Сцепление
 
     /// <summary>
-    /// Стрелки для перемещения между Progon.
+    /// Стрелки для перемещения между автомобилями.
     /// </summary>
     public Button LeftButton;
     public Button RightButton;
@@ -23,7 +23,7 @@ public class GarageMenu : MonoBehaviour
     public GameObject MainCamera; //Основная камера
 
     /// <summary>
-    /// Список моделек Progon.
+    /// Список моделек автомобилей.
     /// </summary>
     public List<GameObject> CarList;
     
@@ -34,8 +34,8 @@ public class GarageMenu : MonoBehaviour
     public List<float> KList;
     public List<int> CostList;
 
-    public int numberCar;   //Текущий Progon
-    private int countCar;   //Общее количество Progon
+    public int numberCar;   //Текущий автомобиль
+    private int countCar;   //Общее количество автомобилей
     private PlayerCar playerCurrentCar;
     private MenuController menu;
 
@@ -80,7 +80,7 @@ public class GarageMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Переключает Progon
+    /// Переключает автомобиль
     /// </summary>
     public void ClickButtonArrow(int direction)
     {
@@ -97,7 +97,7 @@ public class GarageMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Выводит все данные про Progon на экран
+    /// Выводит все данные про автомобиль на экран
     /// </summary>
     public void ShowSelectCar()
     {
@@ -135,7 +135,7 @@ public class GarageMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// только при загрузке - выбирает Progon из сохранения или устанавливает стартовый Progon (№0)
+    /// только при загрузке - выбирает автомобиль из сохранения или устанавливает стартовый автомобиль (№0)
     /// </summary>
     private void SetInitialCarNumber()
     {
@@ -146,7 +146,7 @@ public class GarageMenu : MonoBehaviour
         {
             if (PlayerData.instance.playerCars[i].current)
             {
-                numberCar = i; //Progon is the current car
+                numberCar = i; //this car is the current one
                 break;
             }
         }
@@ -154,12 +154,12 @@ public class GarageMenu : MonoBehaviour
         if (numberCar == -1)
         {
             numberCar = 0;
-            PlayerData.instance.playerCars[0].current = true; //Progon is the base car
+            PlayerData.instance.playerCars[0].current = true; //the base car becomes current
         }
     }
 
     /// <summary>
-    /// Определяем Progon и его характеристики
+    /// Определяем автомобиль и его характеристики
     /// </summary>
     /// <param name="carNumber"></param>
     public void SetCurrentCar(int carNumber)
@@ -180,7 +180,7 @@ public class GarageMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Кнопка EnterButton, кнопка для покупки/выбора Progon
+    /// Кнопка EnterButton, кнопка для покупки/выбора автомобиля
     /// </summary>
     public void ClickButtonBuy()
     {
@@ -206,7 +206,7 @@ public class GarageMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Cheat button to gain big icsoi of icsoi
+    /// Cheat button to gain a big amount of gold
     /// </summary>
     public void ClickButtonCheat()
     {
