@@ -82,7 +82,7 @@ public class LoggingTruckManipulator : MonoBehaviour
 	while (Mathf.Abs(Mathf.DeltaAngle(unit.localEulerAngles.y, 0f))>1f){
 		yield return new WaitForSeconds(0.02f);
 		_rotY = Mathf.LerpAngle(unit.localEulerAngles.y, 0f , Time.deltaTime);
-		unit.GetComponent<Transform>().transform.localRotation = Quaternion.Euler(0f, _rotY,0f);
+		unit.localRotation = Quaternion.Euler(0f, _rotY,0f);
 	}
 	yield break;
     }

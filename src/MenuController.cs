@@ -234,7 +234,7 @@ public class MenuController : MonoBehaviour
     public void SetCarType(string type)
     {
         // Parsing needs an exact CarType name and throws on any other string.
-        this.carType = (CarType)(int)Enum.Parse(typeof(CarType), type);
+        this.carType = (CarType)Enum.Parse(typeof(CarType), type);
     }
 
     public void StartGame()

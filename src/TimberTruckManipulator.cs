@@ -160,15 +160,15 @@ public class TimberTruckManipulator : MonoBehaviour {
 		// 360 form.
 		if (val < 0.5f) {
 			if (unit.transform.localEulerAngles.x > 360 + minRot) {
-				unitEulerAngles = Mathf.Lerp ((float)unit.transform.localEulerAngles.x, 360 + minRot, Time.deltaTime * (float)sensitivity * 0.4f);
+				unitEulerAngles = Mathf.Lerp (unit.transform.localEulerAngles.x, 360 + minRot, Time.deltaTime * sensitivity * 0.4f);
 			} else {
-				unitEulerAngles = Mathf.Lerp ((float)unit.transform.localEulerAngles.x, minRot, Time.deltaTime * (float)sensitivity);
+				unitEulerAngles = Mathf.Lerp (unit.transform.localEulerAngles.x, minRot, Time.deltaTime * sensitivity);
 			}
 		} else if (val > 0.5f) {
 			if (unit.transform.localEulerAngles.x > 360 + minRot) {
-				unitEulerAngles = Mathf.Lerp ((float)unit.transform.localEulerAngles.x, 360 + maxRot, Time.deltaTime * (float)sensitivity);
+				unitEulerAngles = Mathf.Lerp (unit.transform.localEulerAngles.x, 360 + maxRot, Time.deltaTime * sensitivity);
 			} else {
-				unitEulerAngles = Mathf.Lerp ((float)unit.transform.localEulerAngles.x, maxRot, Time.deltaTime * (float)sensitivity * 0.4f);
+				unitEulerAngles = Mathf.Lerp (unit.transform.localEulerAngles.x, maxRot, Time.deltaTime * sensitivity * 0.4f);
 			}
 		}
 

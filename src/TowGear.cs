@@ -30,7 +30,7 @@ public class TowGear : MonoBehaviour {
 		int gearVal = Mathf.RoundToInt (val);
 
 		// If Gearbox scroll value is zero, Automatic Gearbox will be active.
-		if (Mathf.RoundToInt (gearVal) == 0) {
+		if (gearVal == 0) {
 			gearBoxScrollbar.value = 0f;
 			rcc.changingGear = false;
 			rcc.automaticGear = true;
