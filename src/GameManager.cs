@@ -165,8 +165,8 @@ public class GameManager : MonoBehaviour
         {
             playerCar.GetComponent<RCCCarControllerV2>().headLightsOn = true;
         }
-        var p = playerCar.view.GetComponentsInChildren<ParticleSystem>();
-        foreach (var item in p)
+        var particleSystems = playerCar.view.GetComponentsInChildren<ParticleSystem>();
+        foreach (var item in particleSystems)
         {
             item.transform.gameObject.SetActive(true);
         }

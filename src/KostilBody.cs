@@ -70,21 +70,21 @@ public class KostilBody:MonoBehaviour{
 				
 				if(isBot){ 
 					if(Mathf.Abs( Mathf.Abs(currentVel.x)-Mathf.Abs(SelfRigidbody.velocity.x))>0.01f){
-						float _newPos = Mathf.Lerp(currentVel.x, SelfRigidbody.velocity.x, 0.005f);
-						_newPos = Mathf.Clamp(_newPos,-1f,1f);
-						SelfRigidbody.velocity=new Vector3(_newPos,SelfRigidbody.velocity.y,SelfRigidbody.velocity.z);
+						float _newVel = Mathf.Lerp(currentVel.x, SelfRigidbody.velocity.x, 0.005f);
+						_newVel = Mathf.Clamp(_newVel,-1f,1f);
+						SelfRigidbody.velocity=new Vector3(_newVel,SelfRigidbody.velocity.y,SelfRigidbody.velocity.z);
 					}}
 				if(isBot){ 
 					if(Mathf.Abs( Mathf.Abs(currentVel.y)-Mathf.Abs(SelfRigidbody.velocity.y))>0.01f){
-						float _newPos = Mathf.Lerp(currentVel.y, SelfRigidbody.velocity.y, 0.005f);
-						_newPos = Mathf.Clamp(_newPos,-1f,1f);
-						SelfRigidbody.velocity=new Vector3(SelfRigidbody.velocity.x,_newPos,SelfRigidbody.velocity.z);
+						float _newVel = Mathf.Lerp(currentVel.y, SelfRigidbody.velocity.y, 0.005f);
+						_newVel = Mathf.Clamp(_newVel,-1f,1f);
+						SelfRigidbody.velocity=new Vector3(SelfRigidbody.velocity.x,_newVel,SelfRigidbody.velocity.z);
 					}}
 				if(isBot){ 
 					if(Mathf.Abs( Mathf.Abs(currentVel.z)-Mathf.Abs(SelfRigidbody.velocity.z))>0.01f){
-						float _newPos = Mathf.Lerp(currentVel.z, SelfRigidbody.velocity.z, 0.005f);
-						_newPos = Mathf.Clamp(_newPos,-1f,1f);
-						SelfRigidbody.velocity=new Vector3(SelfRigidbody.velocity.x,SelfRigidbody.velocity.y,_newPos);
+						float _newVel = Mathf.Lerp(currentVel.z, SelfRigidbody.velocity.z, 0.005f);
+						_newVel = Mathf.Clamp(_newVel,-1f,1f);
+						SelfRigidbody.velocity=new Vector3(SelfRigidbody.velocity.x,SelfRigidbody.velocity.y,_newVel);
 					}}
 				
 				

@@ -123,21 +123,17 @@ public class MenuController : MonoBehaviour
                     break;
             }
             this.garage.SetActive(true);
-            GameObject[] array = this.garageUI;
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < this.garageUI.Length; i++)
             {
-                GameObject gameObject = array[i];
-                gameObject.SetActive(false);
+                this.garageUI[i].SetActive(false);
             }
             this.ForGarage();
             return;
         }
         this.garage.SetActive(true);
-        GameObject[] array2 = this.garageUI;
-        for (int j = 0; j < array2.Length; j++)
+        for (int j = 0; j < this.garageUI.Length; j++)
         {
-            GameObject gameObject2 = array2[j];
-            gameObject2.SetActive(true);
+            this.garageUI[j].SetActive(true);
         }
     }
 
@@ -174,17 +170,17 @@ public class MenuController : MonoBehaviour
 
     public void OpenLevelsCareer()
     {
-        int num;
+        int openedLevels;
         // Debug builds unlock the first 30 buttons; lvl_buttons must then hold at least 30.
         if (Debug.isDebugBuild)
         {
-            num = 30;
+            openedLevels = 30;
         }
         else
         {
-            num = PlayerData.highestLevelCareer;
+            openedLevels = PlayerData.highestLevelCareer;
         }
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < openedLevels; i++)
         {
             this.lvl_buttons[i].interactable = true;
             this.lvl_buttons[i].gameObject.transform.GetChild(1).GetComponent<Image>().enabled = false;
@@ -205,16 +201,16 @@ public class MenuController : MonoBehaviour
 
     public void OpenLevelsStory()
     {
-        int num;
+        int openedLevels;
         if (Debug.isDebugBuild)
         {
-            num = 30;
+            openedLevels = 30;
         }
         else
         {
-            num = PlayerData.highestLevelStory;
+            openedLevels = PlayerData.highestLevelStory;
         }
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < openedLevels; i++)
         {
             this.lvl_buttons[i].interactable = true;
             this.lvl_buttons[i].gameObject.transform.GetChild(1).GetComponent<Image>().enabled = false;

@@ -45,9 +45,7 @@ public class Timer : MonoBehaviour {
 		}
 
         // This subscription is made even when no timer is running.
-        var taskController = GameManager.instance.taskController;
-
-        taskController.MissionCompleted += PlayerCompletedMission;
+        GameManager.instance.taskController.MissionCompleted += PlayerCompletedMission;
 
 	}
 
